@@ -75,7 +75,7 @@ namespace VacuumShaders.TextureAdjustments
 			if (!SetupMaterial(_srcTexture))
 				return;
 
-			Render_RenderTexture(_srcTexture, ref _dstTexture, _dstTexture != null, material);        
+			Render_RenderTexture(_srcTexture, ref _dstTexture, _dstTextureIsTemporary, material);        
 		}
 		
         //PRIVATE
