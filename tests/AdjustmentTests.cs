@@ -118,11 +118,11 @@ public class AdjustmentTests
 
             Assert.Equal((8, 4), (destination.width, destination.height));
             Assert.Equal("Source", destination.name);
-            Assert.Equal(source.GetPixels(), ((Texture2D)ReadBack(destination)).GetPixels());
+            Assert.Equal(source.GetPixels(), ReadBack(destination).GetPixels());
         }
     }
 
-    static Texture ReadBack(RenderTexture renderTexture)
+    static Texture2D ReadBack(RenderTexture renderTexture)
     {
         Texture2D texture = null;
         RenderTextureToTexture2D.ToTexture2D(renderTexture, ref texture);
@@ -305,6 +305,6 @@ public class AdjustmentTests
         Assert.Same(maskTexture, mask.GetTexture("_V_TA_Mask_Texture"));
         Assert.Same(source, mask.GetTexture("_V_TA_Source_Texture"));
         Assert.Same(source, MaterialOf(typeof(AdjustmentIncludeChannel)).GetTexture("_V_TA_Source_Texture"));
-        Assert.Equal(((Texture2D)ReadBack(destination)).GetPixels(), source.GetPixels());
+        Assert.Equal(ReadBack(destination).GetPixels(), source.GetPixels());
     }
 }

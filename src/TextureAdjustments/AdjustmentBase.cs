@@ -76,16 +76,10 @@ namespace VacuumShaders.TextureAdjustments
                 return false;
             }
 
-            if (_material == null)
+            if (!TextureAdjustments.InitMaterial(ref _material, _shaderName))
             {
-                Shader shader = Shader.Find(_shaderName);
-                if (shader == null)
-                {
-                    Tools.ConsoleDebug(LogType.Error, GetAdjustmentName() + ": can't find shader '" + _shaderName + "'");
-                    return false;
-                }
-
-                _material = new Material(shader);
+                Tools.ConsoleDebug(LogType.Error, GetAdjustmentName() + ": can't find shader '" + _shaderName + "'");
+                return false;
             }
 
             return true;

@@ -17,7 +17,7 @@ namespace VacuumShaders.TextureAdjustments
 
         public bool IsReady()
         {
-            return AdjustmentMask.InitStepMaterial(ref material, shaderName);
+            return TextureAdjustments.InitMaterial(ref material, shaderName);
         }
 
         public void Apply(Texture _srcTexture, ref RenderTexture _dstTexture, bool _dstTextureIsTemporary)

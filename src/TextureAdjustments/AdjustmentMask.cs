@@ -17,7 +17,7 @@ namespace VacuumShaders.TextureAdjustments
 
         public bool IsReady()
         {
-            return InitStepMaterial(ref material, shaderName);
+            return TextureAdjustments.InitMaterial(ref material, shaderName);
         }
 
         public void Apply(Texture _srcTexture, ref RenderTexture _dstTexture, bool _dstTextureIsTemporary)
@@ -27,23 +27,9 @@ namespace VacuumShaders.TextureAdjustments
             RenderStep(material, _srcTexture, _dstTexture);
         }
 
-        //Shared with AdjustmentIncludeChannel
-
-        internal static bool InitStepMaterial(ref Material _material, string _shaderName)
-        {
-            if (_material == null)
-            {
-                Shader shader = Shader.Find(_shaderName);
-                if (shader != null)
-                    _material = new Material(shader);
-            }
-
-            return _material != null;
-        }
-
         /// <summary>
         /// Draws the adjusted picture in the destination back into it through the step's material,
-        /// which reads the source as _V_TA_Source_Texture.
+        /// which reads the source as _V_TA_Source_Texture. Shared with AdjustmentIncludeChannel.
         /// </summary>
         internal static void RenderStep(Material _material, Texture _srcTexture, RenderTexture _dstTexture)
         {

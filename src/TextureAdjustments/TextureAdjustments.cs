@@ -17,6 +17,21 @@ namespace VacuumShaders.TextureAdjustments
             Graphics.Blit(_srcTexture, _dstTexture, _material, _pass);
         }
 
+        /// <summary>
+        /// Makes the material from the named shader once; false while the shader can't be found.
+        /// </summary>
+        public static bool InitMaterial(ref Material _material, string _shaderName)
+        {
+            if (_material == null)
+            {
+                Shader shader = Shader.Find(_shaderName);
+                if (shader != null)
+                    _material = new Material(shader);
+            }
+
+            return _material != null;
+        }
+
         public static Texture2D CreateTexture2D(int _width, int _height, bool _mipmap)
         {
             return new Texture2D(_width, _height, TextureFormat.ARGB32, _mipmap);
