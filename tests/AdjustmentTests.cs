@@ -79,7 +79,8 @@ public class AdjustmentTests
         QualitySettings.activeColorSpace = ColorSpace.Linear;
         try
         {
-            AssertColor(0.2140f, 0, 0.2140f, 1, Apply(new Adjust_BlurAverage()).GetColor("_AverageColor"));
+            // SetColor converts to linear itself, so the colour it gets stays gamma.
+            AssertColor(0.5f, 0, 0.5f, 1, Apply(new Adjust_BlurAverage()).GetColor("_AverageColor"));
         }
         finally
         {

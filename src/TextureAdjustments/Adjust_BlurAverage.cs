@@ -88,12 +88,9 @@ namespace VacuumShaders.TextureAdjustments
             // Clears keywords left on the shared material by an earlier use.
             material.shaderKeywords = null;
 
-            // AverageColor returns gamma-encoded values, so linear projects convert them before
-            // the shader gets them.
-            if (QualitySettings.activeColorSpace == ColorSpace.Linear)
-                material.SetColor("_AverageColor", _srcTexture.AverageColor().linear);
-            else
-                material.SetColor("_AverageColor", _srcTexture.AverageColor());
+            // AverageColor returns gamma-encoded values, as SetColor expects: in linear projects
+            // SetColor itself converts them before the shader gets them.
+            material.SetColor("_AverageColor", _srcTexture.AverageColor());
 
             return true;
         }

@@ -122,9 +122,10 @@ namespace VacuumShaders.TextureAdjustments
                 TextureAdjustments.Blit(mipmappedTexture, _dstTexture);
             }
 
-            // A new texture is created on every call, so it has to be released every time or GPU
-            // memory builds up.
+            // A new texture is created on every call, so it has to be released and destroyed every
+            // time or GPU memory and texture objects build up.
             mipmappedTexture.Release();
+            Object.DestroyImmediate(mipmappedTexture);
         }
     }
 }

@@ -53,6 +53,8 @@ namespace UnityEngine
             this.shader = shader;
         }
 
+        // Takes a gamma colour; Unity converts it for the shader in linear projects, and GetColor
+        // gives it back as it was set.
         public void SetColor(string name, Color value) { values[name] = value; }
         public void SetFloat(string name, float value) { values[name] = value; }
         public void SetInt(string name, int value) { values[name] = value; }

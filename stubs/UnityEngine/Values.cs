@@ -17,14 +17,6 @@ namespace UnityEngine
         public static Color white { get { return new Color(1, 1, 1, 1); } }
         public static Color clear { get { return new Color(0, 0, 0, 0); } }
 
-        // sRGB to linear; alpha is not converted.
-        public Color linear { get { return new Color(ToLinear(r), ToLinear(g), ToLinear(b), a); } }
-
-        static float ToLinear(float c)
-        {
-            return c <= 0.04045f ? c / 12.92f : (float)Math.Pow((c + 0.055) / 1.055, 2.4);
-        }
-
         public static Color operator +(Color x, Color y) { return new Color(x.r + y.r, x.g + y.g, x.b + y.b, x.a + y.a); }
         public static Color operator /(Color x, float d) { return new Color(x.r / d, x.g / d, x.b / d, x.a / d); }
 
