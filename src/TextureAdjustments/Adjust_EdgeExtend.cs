@@ -120,14 +120,14 @@ namespace VacuumShaders.TextureAdjustments
             material.SetFloat("_EdgeColor", (float)edgeColor);
 
             // Ratio of new size to old: a width of 100 with edgeSize 10 gives 120/100 = 1.2.
-            Vector2 scale = new Vector2(((float)_srcTexture.width + ((float)edgeSize * 2.0f)) / ((float)_srcTexture.width),
-                                        ((float)_srcTexture.height + ((float)edgeSize * 2.0f)) / ((float)_srcTexture.height));
+            Vector2 scale = new Vector2((_srcTexture.width + edgeSize * 2.0f) / _srcTexture.width,
+                                        (_srcTexture.height + edgeSize * 2.0f) / _srcTexture.height);
 
             material.SetVector("_Scale", scale);
 
             // Margin as a fraction of the source size, negated: 10/100 gives -0.1.
-            Vector2 offset = new Vector2((float)edgeSize / (float)_srcTexture.width,
-                                         (float)edgeSize / (float)_srcTexture.height) * -1.0f;
+            Vector2 offset = new Vector2((float)edgeSize / _srcTexture.width,
+                                         (float)edgeSize / _srcTexture.height) * -1.0f;
 
             material.SetVector("_Offset", offset);
 
