@@ -138,7 +138,7 @@ namespace VacuumShaders.TextureAdjustments
             // this length must stay the same on every call.
             Vector4[] randomValues = new Vector4[1010];
 
-            for (int i = 0; i < 1010; i++)
+            for (int i = 0; i < randomValues.Length; i++)
                 randomValues[i] = new Vector4(Random.value, Random.value, Random.value, Random.value);
 
 
