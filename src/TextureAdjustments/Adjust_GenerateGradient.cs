@@ -159,19 +159,19 @@ namespace VacuumShaders.TextureAdjustments
         void GenerateGradientTexture(Texture _srcTexture)
         {
             // The lookup width is the longer side: 512x256 gives 512 texels.
-            int val = _srcTexture.width >= _srcTexture.height ? _srcTexture.width : _srcTexture.height;
+            int width = _srcTexture.width >= _srcTexture.height ? _srcTexture.width : _srcTexture.height;
 
             if (gradientTexture == null)
-                gradientTexture = TextureAdjustments.CreateTexture2D(val, 1, false);
-            else if (gradientTexture.width != val || gradientTexture.height != 1)
-                gradientTexture.Resize(val, 1);
+                gradientTexture = TextureAdjustments.CreateTexture2D(width, 1, false);
+            else if (gradientTexture.width != width || gradientTexture.height != 1)
+                gradientTexture.Resize(width, 1);
 
-            Color[] pixels = new Color[val];
+            Color[] pixels = new Color[width];
 
-            for (int i = 0; i < val; i++)
+            for (int i = 0; i < width; i++)
             {
-                // Samples run from 0 to (val-1)/val. With val 4 they are 0, 0.25, 0.5 and 0.75.
-                pixels[i] = gradient.Evaluate(i / (float)val);
+                // Samples run from 0 to (width-1)/width. With width 4 they are 0, 0.25, 0.5 and 0.75.
+                pixels[i] = gradient.Evaluate(i / (float)width);
             }
 
             gradientTexture.SetPixels(pixels);
