@@ -44,14 +44,10 @@ namespace UnityEngine
 
     public class Material : Object
     {
-        public Shader shader;
         public string[] shaderKeywords;
         readonly Dictionary<string, object> values = new Dictionary<string, object>();
 
-        public Material(Shader shader)
-        {
-            this.shader = shader;
-        }
+        public Material(Shader shader) { }
 
         // Takes a gamma colour; Unity converts it for the shader in linear projects, and GetColor
         // gives it back as it was set.
